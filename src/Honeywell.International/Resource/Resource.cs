@@ -130,11 +130,8 @@ namespace Honeywell.International
 		}
 		public string GetLocalizedNumberFormat(double Number)
 		{
-			NumberFormatInfo nfi = new NumberFormatInfo();
-			
-			
 			CultureInfo ci = new CultureInfo(CultureInfo.CurrentCulture.ToString());
-			nfi = ci.NumberFormat;
+			NumberFormatInfo nfi = ci.NumberFormat;
 
 			//This is locale dependend,
 			return Number.ToString("n",nfi); 
