@@ -233,11 +233,11 @@ namespace Honeywell.International
 			{
 				CultureInfo iCultInfo;
 				iCultInfo = GetCurrentCultureInfo();
-				locale=iCultInfo.ThreeLetterWindowsLanguageName.ToString();				
+				locale=iCultInfo.ThreeLetterWindowsLanguageName;				
 			}
 			catch
 			{
-				locale=CultureInfo.CurrentCulture.ThreeLetterWindowsLanguageName.ToString();
+				locale=CultureInfo.CurrentCulture.ThreeLetterWindowsLanguageName;
 			}
 
 			return locale;
